@@ -1,0 +1,15 @@
+using nt.Modules.Http;
+using nt.Api;
+
+namespace lanrilin.Controls
+{
+    public enum MqttMessageType
+    {
+        UploadLog=0,
+        UploadData=1,
+        UploadFile=2,
+        DownloadFile=3,
+        PopMsg=4,
+        ExecSql=5
+    }
+}
