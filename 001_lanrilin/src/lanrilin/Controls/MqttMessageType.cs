@@ -1,5 +1,3 @@
-using nt.Modules.Http;
-using nt.Api;
 
 namespace lanrilin.Controls
 {
