@@ -53,4 +53,14 @@ namespace PrintCore
 
         public string commodityEndDate { get; set; }
     }
+
+    public enum FontSize
+    {
+        Small,
+        Normal
+    }
+
+    public class LabelItem
+    {
+    }
 }
