@@ -10,12 +10,13 @@ namespace lanrilin.Controls
         //appends one timestamped line to Log/yyyyMMdd.log under the program's folder
         public static void WriterNormalLog(string msg)
         {
+            DateTime now = DateTime.Now;
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
             lock (writeLock)
             {
                 Directory.CreateDirectory(dir);
-                File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".log"),
-                    DateTime.Now.ToString("HH:mm:ss.fff") + " " + msg + Environment.NewLine);
+                File.AppendAllText(Path.Combine(dir, now.ToString("yyyyMMdd") + ".log"),
+                    now.ToString("HH:mm:ss.fff") + " " + msg + Environment.NewLine);
             }
         }
     }
