@@ -20,10 +20,10 @@ public class Tests
         public void Dispose() { }
     }
 
-    static SQLitePlugin Open(string password = "")
+    static SQLitePlugin Open()
     {
         SQLitePlugin plugin = new SQLitePlugin();
-        plugin.OpenDatabase(Path.GetTempFileName(), password);
+        plugin.OpenDatabase(Path.GetTempFileName());
         return plugin;
     }
 
