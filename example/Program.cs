@@ -39,8 +39,8 @@ class Program
         }
         SQLitePlugin plugin = new SQLitePlugin();
         plugin.OpenDatabase(args[0]);
-        Task task = typeof(SQLitePlugin).GetMethod(args[1])
-            .Invoke(plugin, new object[] { args[2], new PrintingCallback("success"), new PrintingCallback("error") }) as Task;
+        System.Reflection.MethodInfo method = typeof(SQLitePlugin).GetMethod(args[1]);
+        Task task = method.Invoke(plugin, new object[] { args[2], new PrintingCallback("success"), new PrintingCallback("error") }) as Task;
         if (task == null)
         {
             return;
@@ -48,6 +48,10 @@ class Program
         try
         {
             task.Wait();
+            if (method.ReturnType == typeof(Task))
+            {
+                return;
+            }
             Console.WriteLine("returned: " + task.GetType().GetProperty("Result").GetValue(task));
         }
         catch (AggregateException ex)

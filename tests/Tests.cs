@@ -41,11 +41,13 @@ public class Tests
     }
 
     [Fact]
-    public async Task BadQueryReachesErrorCallbackAndFaults()
+    public async Task BadQueryOrSqlReachesErrorCallbackAndFaults()
     {
         Recorder error = new Recorder();
         await Assert.ThrowsAnyAsync<Exception>(() => Open().ExecuteQuery("select * from missing", null, error));
-        Assert.Matches("^{\"code\":\"-?\\d+\",\"message\":\".*missing.*\"}$", (string)Assert.Single(error.Values));
+        await Assert.ThrowsAnyAsync<Exception>(() => Open().ExecuteSql("insert into missing values(1)", null, error));
+        Assert.All(error.Values, value => Assert.Matches("^{\"code\":\"-?\\d+\",\"message\":\".*missing.*\"}$", (string)value));
+        Assert.Equal(2, error.Values.Count);
     }
 
     [Fact]

@@ -73,7 +73,7 @@ namespace lanrilin.Browser
             return results;
         }
         //执行sql接口
-        public async void ExecuteSql(string sql, IJavascriptCallback successback = null, IJavascriptCallback errorBack = null)
+        public async Task ExecuteSql(string sql, IJavascriptCallback successback = null, IJavascriptCallback errorBack = null)
         {
             App.ClearMemory(sql);
             int result = 0;
