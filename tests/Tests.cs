@@ -55,7 +55,7 @@ public class Tests
     {
         SQLitePlugin plugin = Open();
         Recorder error = new Recorder();
-        Assert.Equal(1, await plugin.ExecuteSqlBatch_sqls("create table t(a); insert into t values(1); insert into t values(2);"));
+        Assert.Equal(1, await plugin.ExecuteSqlBatch_sqls("create table t(a); insert into t values(1); insert into t values('2;3');"));
         await Assert.ThrowsAnyAsync<Exception>(() => plugin.ExecuteSqlBatch_sqls("insert into t values(3); insert into nope values(4)", null, error));
         Assert.Single(error.Values);
         Assert.Equal("[{\"n\":2}]", await plugin.ExecuteQuery("select count(*) n from t"));

@@ -133,7 +133,7 @@ namespace lanrilin.Browser
             {
                 sqls = sqls.Substring(0, sqls.Length - 1);
             }
-            List<string> sqlList = sqls.Split(';').ToList();
+            List<string> sqlList = new List<string> { sqls }; //SQLite runs the statements in turn and keeps a ';' inside quotes
             try
             {
                 return await ExecuteSqlBatch(sqlList, successback, errorBack);
@@ -164,7 +164,7 @@ namespace lanrilin.Browser
             {
                 sqls = sqls.Substring(0, sqls.Length - 1);
             }
-            List<string> sqlList = sqls.Split(';').ToList();
+            List<string> sqlList = new List<string> { sqls }; //SQLite runs the statements in turn and keeps a ';' inside quotes
             try
             {
                 return await ExecuteSqlBatchSynchronous(sqlList, successback, errorBack);
