@@ -40,11 +40,7 @@ class Program
         SQLitePlugin plugin = new SQLitePlugin();
         plugin.OpenDatabase(args[0]);
         System.Reflection.MethodInfo method = typeof(SQLitePlugin).GetMethod(args[1]);
-        Task task = method.Invoke(plugin, new object[] { args[2], new PrintingCallback("success"), new PrintingCallback("error") }) as Task;
-        if (task == null)
-        {
-            return;
-        }
+        Task task = (Task)method.Invoke(plugin, new object[] { args[2], new PrintingCallback("success"), new PrintingCallback("error") });
         try
         {
             task.Wait();

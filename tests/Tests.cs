@@ -32,8 +32,8 @@ public class Tests
     {
         SQLitePlugin plugin = Open();
         Recorder done = new Recorder(), rows = new Recorder();
-        plugin.ExecuteSql("create table goods(name text, price real)");
-        plugin.ExecuteSql("insert into goods values('tea', 3.5)", done);
+        await plugin.ExecuteSql("create table goods(name text, price real)");
+        await plugin.ExecuteSql("insert into goods values('tea', 3.5)", done);
         string json = await plugin.ExecuteQuery("select * from goods", rows);
         Assert.Equal(new object[] { 1 }, done.Values);
         Assert.Equal("[{\"name\":\"tea\",\"price\":3.5}]", json);
@@ -77,7 +77,7 @@ public class Tests
         string file = Path.GetTempFileName();
         SQLitePlugin plugin = new SQLitePlugin();
         plugin.OpenDatabase(file, "one");
-        plugin.ExecuteSql("create table t(a)");
+        await plugin.ExecuteSql("create table t(a)");
         plugin.OpenDatabase(file, "two");
         await Assert.ThrowsAnyAsync<Exception>(() => plugin.ExecuteQuery("select * from t"));
         plugin.OpenDatabase(file, "one");
