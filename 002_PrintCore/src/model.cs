@@ -13,8 +13,6 @@ namespace PrintCore
         public void setModel_40()
         {
             Landscape = false;
-            // Assigning printname to itself changes nothing.
-            printname = printname;
             Width = 40;
             Height = 30;
             Image_Width = 170;
